@@ -1,0 +1,119 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Sirenix.OdinInspector;
+/// <summary>
+/// Spawns units bought with coins and keeps _spawned, which other scripts search for targets.
+/// </summary>
+public class SpawnPlayer : MonoBehaviour {
+    public GameObject[] Players;
+    public Transform InitialSpawn;
+    [ReadOnly]
+    public List<GameObject> _spawned = new List<GameObject>();
+    [InfoBox("Ye variable camera ko rokne k liye kh jb playe drag ho to camera still rahe",InfoMessageType.Info)]
+    public bool IsDragging;
+    public static SpawnPlayer Instance;
+    public GameObject Store;
+    PlayerEconmy PEconmy;
+    void Awake() {
+        if (Instance == null)
+        {
+            Instance = this;
+        }
+        PEconmy = FindObjectOfType<PlayerEconmy>();
+    }
+    int LayerIndex = 1;
+    public void SpawnThisPlayer(int Index) {
+        // CanPlaceUnit has already taken the price when it returns true. Otherwise the store
+        // opens.
+        if (CoinsManager.Instance.CanPlaceUnit())
+        {
+            GameObject Spawned = Instantiate(Players[Index], InitialSpawn.position, InitialSpawn.rotation);
+            UpdatePlayerStats(Spawned, true,Index);
+          
+            // Each new unit gets the next sorting order, so later units draw on top. LayerIndex is
+            // never reset.
+            Spawned.GetComponent<SpriteRenderer>().sortingOrder = LayerIndex;
+            LayerIndex++;
+            _spawned.Add(Spawned);
+        }
+        else {
+            Store.SetActive(true);
+        }
+    }
+    /// <summary>
+    /// Copies the current upgrade stats into a unit. Health is set only at spawn, so a later
+    /// refresh does not heal units.
+    /// </summary>
+    void UpdatePlayerStats(GameObject Spawned,bool Spawning, int Index) {
+        int Type=0;
+        if (Spawning)
+        {
+            // The Players index is compared with PlayerEconmy.Unit values, so Players must be
+            // ordered UnitA to UnitD.
+            Type = FindUnitType(Index);
+        }
+        else {
+            Type = FindUnitType((int)Spawned.GetComponent<PlayerEnemy>()._unitType);
+        }
+        // All unit kinds read the one PlayerEconmy found in Awake. Type is a level from
+        // GameManager and must be below NoOfUpdate.
+        Spawned.GetComponent<Movement>()._damageAmount = PEconmy.Updates[Type].Damage;
+        if (Spawning) {
+            Spawned.GetComponent<HealthTracker>().Health= PEconmy.Updates[Type].Health;
+        }
+        Spawned.GetComponent<Movement>().BonusDamagePercent = PEconmy.Updates[Type].BonusDamage;
+        Spawned.GetComponent<Movement>().NegativeDamagePercent = PEconmy.Updates[Type].NegativeDamage;
+        // Stun units get StunDuration and keep their AttackChance. The other kinds get
+        // AttackChance.
+        switch (Spawned.GetComponent<Movement>().AttackType)
+        {
+            case Movement.Special.Bleed:
+                Spawned.GetComponent<Movement>().AttackChance = PEconmy.Updates[Type].Bleed;
+                break;
+            case Movement.Special.Critical:
+                Spawned.GetComponent<Movement>().AttackChance = PEconmy.Updates[Type].Critical;
+                break;
+            case Movement.Special.Slow:
+                Spawned.GetComponent<Movement>().AttackChance = PEconmy.Updates[Type].slow;
+                break;
+            case Movement.Special.Stun:
+                Spawned.GetComponent<Movement>().StunDuration = PEconmy.Updates[Type].stunDuration;
+                break;
+        }
+    }
+    /// <summary>
+    /// Maps a unit kind to its level in GameManager. Unknown indices return (int)UnitA, which is
+    /// level 0.
+    /// </summary>
+    int FindUnitType(int Index) {
+       if (Index ==(int)PlayerEconmy.Unit.UnitA)
+       {
+            return GameManager.Instance.UnitA;
+       }
+       else  if (Index == (int)PlayerEconmy.Unit.UnitB)
+       {
+            return GameManager.Instance.UnitB;
+       }
+       else  if (Index == (int)PlayerEconmy.Unit.UnitC)
+        {
+            return GameManager.Instance.UnitC;
+        }
+        else if (Index == (int)PlayerEconmy.Unit.UnitD)
+        {
+            return GameManager.Instance.UnitD;
+        }
+        else
+        {
+            return (int)PlayerEconmy.Unit.UnitA;
+        }
+    }
+    /// <summary>
+    /// Refreshes every spawned unit, for example after an upgrade.
+    /// </summary>
+    public void UpdatePlayerStats() {
+        foreach (GameObject item in _spawned)
+        {
+            UpdatePlayerStats(item, false, 0);
+        }
+    }
+}

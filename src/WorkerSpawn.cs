@@ -1,0 +1,49 @@
+using UnityEngine;
+using Sirenix.OdinInspector;
+using UnityEngine.UI;
+using VoxelBusters.NativePlugins;
+
+/// <summary>
+/// Hires workers at InitialSpawn, up to MaxCount of them, and counts only spawns made by this
+/// instance.
+/// </summary>
+public class WorkerSpawn : MonoBehaviour
+{
+    public GameObject Worker;
+    public Transform InitialSpawn;
+    public GameObject Store;
+
+    private int Count;
+    public int MaxCount = 6;
+    public Text SpawnCount;
+
+    private void Start()
+    {
+        SpawnCount.text = Count + " / " + MaxCount;
+    }
+
+    public void SpawnWorker()
+    {
+        // The coin check comes first; if it fails the store opens even when the limit is already
+        // reached.
+        if (CoinsManager.Instance.CanPlaceWorker())
+        {
+            if(Count < MaxCount)
+            {
+                GameObject Wr = Instantiate(Worker, InitialSpawn.position, Quaternion.identity);
+                // Count never decreases in the shown code, so the limit covers all hires for the
+                // object's life.
+                Count += 1;
+                SpawnCount.text = Count + " / " + MaxCount;
+            }
+            else
+            {
+                NPBinding.UI.ShowToast("Worker Limit Reached", eToastMessageLength.LONG);
+            }
+        }
+        else
+        {
+            Store.SetActive(true);
+        }
+    }
+}

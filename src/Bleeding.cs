@@ -13,7 +13,7 @@ public class Bleeding : MonoBehaviour {
     float damagePercentAge = 50;
     float bleedTime = 2;
 
-    private void Awake()
+    private void Start()
     {
         Health = GetComponent<HealthTracker>();
         // Each tick deals 1.5 times Damage; with Damage 10 that is 15 per tick.

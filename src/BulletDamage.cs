@@ -106,7 +106,7 @@ public class BulletDamage : MonoBehaviour
                                 {
                                     Col.gameObject.AddComponent<Bleeding>();
                                     // AddComponent runs Awake before this assignment, so Bleeding
-                                    // must not read Damage in Awake.
+                                    // reads Damage in Start.
                                     Col.gameObject.GetComponent<Bleeding>().Damage = _specialDamage.BaseDamage;
                                 }
                                 break;
@@ -127,6 +127,7 @@ public class BulletDamage : MonoBehaviour
                                 if (!Col.gameObject.GetComponent<Critical>())
                                 {
                                     Col.gameObject.AddComponent<Critical>();
+                                    Col.gameObject.GetComponent<Critical>().Damage = _specialDamage.BaseDamage;
                                 }
                                 break;
                         }

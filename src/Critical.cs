@@ -9,15 +9,15 @@ public class Critical : MonoBehaviour {
 
     public float CriticalMultiplier = 3;
 
-    private void Awake()
+    private void Start()
     {
         Health = GetComponent<HealthTracker>();
-        // Damage is read in Awake, so it must be set before the component is added to take effect.
+        // Damage is read in Start, after BulletDamage has set it.
         DamageAmount = Damage * CriticalMultiplier;
         main_Script = GetComponent<Movement>();
         if (main_Script._dead == false)
         {
-            StartCoroutine(main_Script.DoCritical());
+            main_Script.StartCoroutine(main_Script.DoCritical());
             Health.ReduceHealth(DamageAmount);
         }
         // One-shot effect: it applies once and removes itself.

@@ -155,9 +155,9 @@ public class Movement : MonoBehaviour
     {
         if (ObjectType.ObjectType == PlayerEnemy.Type.Enemy)
         {
-            // This only changes the stored speed and does not call Nav, so it takes effect at the
-            // next MovetoPrimary() call.
+            // Halts now; with the stored speed at 0 a later MovetoPrimary() keeps it in place.
             Speed = 0;
+            Nav.Stop(0f);
             StunParticle.Play();
         }
     }
@@ -314,10 +314,10 @@ public class Movement : MonoBehaviour
 
     bool DOSpecial()
     {
-        // Gives 0 to 99. With AttackChance 20, values 0 to 20 pass, which is 21 of 100.
+        // Gives 0 to 99. With AttackChance 20, values 0 to 19 pass, which is 20 of 100.
         int t = Random.Range(0,100);
 
-        if(t<=AttackChance)
+        if(t<AttackChance)
         {
             if(isLastSpecial == false)
                 return true;

@@ -13,13 +13,13 @@ public class SpawnPlayer : MonoBehaviour {
     public bool IsDragging;
     public static SpawnPlayer Instance;
     public GameObject Store;
-    PlayerEconmy PEconmy;
+    PlayerEconmy[] Econmy;
     void Awake() {
         if (Instance == null)
         {
             Instance = this;
         }
-        PEconmy = FindObjectOfType<PlayerEconmy>();
+        Econmy = FindObjectsOfType<PlayerEconmy>();
     }
     int LayerIndex = 1;
     public void SpawnThisPlayer(int Index) {
@@ -55,8 +55,9 @@ public class SpawnPlayer : MonoBehaviour {
         else {
             Type = FindUnitType((int)Spawned.GetComponent<PlayerEnemy>()._unitType);
         }
-        // All unit kinds read the one PlayerEconmy found in Awake. Type is a level from
+        // Each unit kind reads its own PlayerEconmy, matched by UnitType. Type is a level from
         // GameManager and must be below NoOfUpdate.
+        PlayerEconmy PEconmy = System.Array.Find(Econmy, e => (int)e.UnitType == (Spawning ? Index : (int)Spawned.GetComponent<PlayerEnemy>()._unitType));
         Spawned.GetComponent<Movement>()._damageAmount = PEconmy.Updates[Type].Damage;
         if (Spawning) {
             Spawned.GetComponent<HealthTracker>().Health= PEconmy.Updates[Type].Health;
@@ -108,12 +109,12 @@ public class SpawnPlayer : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Refreshes every spawned unit, for example after an upgrade.
+    /// Refreshes every spawned unit that is still alive, for example after an upgrade.
     /// </summary>
     public void UpdatePlayerStats() {
         foreach (GameObject item in _spawned)
         {
-            UpdatePlayerStats(item, false, 0);
+            if (item != null) UpdatePlayerStats(item, false, 0);
         }
     }
 }

@@ -109,8 +109,8 @@ public class StopCamDragging : MonoBehaviour {
         }
     }
     /// <summary>
-    /// While checking, this runs every frame and sets changeposition from the box alone. The unit
-    /// must satisfy MinX &lt; x &lt; MaxX and MinY &lt; y &lt; MaxY.
+    /// While checking, this runs every frame: a drop is kept only with MinX &lt; x &lt; MaxX,
+    /// MinY &lt; y &lt; MaxY and nothing on a blocking layer overlapping the unit.
     /// </summary>
     void Update() {
         if (checking)
@@ -123,8 +123,8 @@ public class StopCamDragging : MonoBehaviour {
                     {
                         if (transform.position.y < MaxY)
                         {
-                            changeposition = false;
-                            Selected.color = DefaulColor;
+                            changeposition = Colliders.Count > 0;
+                            Selected.color = changeposition ? HitColor : DefaulColor;
                             return;
                         }
                     }

@@ -8,7 +8,7 @@ public class Stun : MonoBehaviour {
     float cacheSpeed;
     public float stunTime = 2;
 
-    private void Awake()
+    private void Start()
     {
         main_Script = GetComponent<Movement>();
         // The speed from before the stun is restored after stunTime seconds, unless the enemy has

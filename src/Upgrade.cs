@@ -286,9 +286,8 @@ public class Upgrade : MonoBehaviour
             b.onClick.RemoveAllListeners();
         }
         
-        // The bounds overlap at each threshold: 4 matches only this first range, and shows "0/4"
-        // because 4 % 4 is 0; likewise 8 shows "0/4" in tier B.
-        if(currentUpId >= 0 && currentUpId <= UpgradeValues[0])
+        // Levels 0 to 3 are tier A, 4 to 7 tier B, and so on: level 4 reads A "4/4" and B "0/4".
+        if(currentUpId >= 0 && currentUpId < UpgradeValues[0])
         {
             UpgradeNumberA.text = currentUpId % 4 + "/4";
             UpgradeNumberB.text = "0/4";
@@ -302,7 +301,7 @@ public class Upgrade : MonoBehaviour
             Attacks[3].interactable = false;
             Attacks[4].interactable = false;
         }
-        if (currentUpId > UpgradeValues[0] && currentUpId <= UpgradeValues[1])
+        if (currentUpId >= UpgradeValues[0] && currentUpId < UpgradeValues[1])
         {
             UpgradeNumberA.text = "4/4";
             UpgradeNumberB.text = currentUpId % 4 + "/4";
@@ -316,7 +315,7 @@ public class Upgrade : MonoBehaviour
             Attacks[3].interactable = false;
             Attacks[4].interactable = false;
         }
-        if(currentUpId > UpgradeValues[1] && currentUpId <= UpgradeValues[2])
+        if(currentUpId >= UpgradeValues[1] && currentUpId < UpgradeValues[2])
         {
             UpgradeNumberA.text = "4/4";
             UpgradeNumberB.text = "4/4";
@@ -330,7 +329,7 @@ public class Upgrade : MonoBehaviour
             Attacks[3].interactable = false;
             Attacks[4].interactable = false;
         }
-        if(currentUpId > UpgradeValues[2] && currentUpId <= UpgradeValues[3])
+        if(currentUpId >= UpgradeValues[2] && currentUpId < UpgradeValues[3])
         {
             UpgradeNumberA.text = "4/4";
             UpgradeNumberB.text = "4/4";
@@ -344,7 +343,7 @@ public class Upgrade : MonoBehaviour
             Attacks[2].interactable = false;
             Attacks[4].interactable = false;
         }
-        if(currentUpId > UpgradeValues[3] && currentUpId <= UpgradeValues[4])
+        if(currentUpId >= UpgradeValues[3] && currentUpId < UpgradeValues[4])
         {
             UpgradeNumberA.text = "4/4";
             UpgradeNumberB.text = "4/4";
@@ -422,9 +421,8 @@ public class Upgrade : MonoBehaviour
             {
                 Negative_Text.text = "- " + Mathf.RoundToInt(OldStats.NegativeDamage).ToString() + " %";
             }
-            // Cost shown is the next level's RequiredSoul, while UpgradeSoldier charges the
-            // current level's entry.
-            UpgradeCost.text = PlayerStats.RequiredSoul.ToString();
+            // The cost shown is the current level's RequiredSoul, the one UpgradeSoldier charges.
+            UpgradeCost.text = OldStats.RequiredSoul.ToString();
         }
         else
         {

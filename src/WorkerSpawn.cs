@@ -24,9 +24,8 @@ public class WorkerSpawn : MonoBehaviour
 
     public void SpawnWorker()
     {
-        // The coin check comes first; if it fails the store opens even when the limit is already
-        // reached.
-        if (CoinsManager.Instance.CanPlaceWorker())
+        // The limit is checked first: at the limit the toast shows and no coins are taken.
+        if (Count >= MaxCount || CoinsManager.Instance.CanPlaceWorker())
         {
             if(Count < MaxCount)
             {

@@ -164,6 +164,7 @@ public class Level
         });
         var souls = Label("Souls", h, "0");
         souls.gameObject.tag = "SoulCurrency";
+        souls.gameObject.AddComponent<UpdateSoulsText>();
         Spawner = Add<Spawner>(Obj("Spawner", root), s =>
         {
             s.SpawnPositions = new[] { Obj("Lane0", root, 10, -2).transform, Obj("Lane1", root, 10, 0).transform, Obj("Lane2", root, 10, 2).transform };

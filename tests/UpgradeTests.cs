@@ -25,6 +25,7 @@ public class UpgradeTests : LevelTest
 
         L.Do("up");
         Assert.Equal(50, SaveData.Instance.Soul);
+        Assert.Equal("50", Text("Souls"));
         Assert.Equal(1, L.Manager.UnitA);
         Assert.Equal("69<color=green> + 10</color>", Text("Damage"));
         Assert.Equal("40", Text("Cost"));

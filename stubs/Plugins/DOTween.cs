@@ -9,7 +9,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, OutBack }
+    public enum Ease { Unset, Linear, OutQuad, OutBack }
 
     public class Tween
     {
@@ -24,8 +24,6 @@ namespace DG.Tweening
             switch (e)
             {
                 case Ease.Linear: return t;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
                 case Ease.OutBack: return 1 + 2.70158f * (t - 1) * (t - 1) * (t - 1) + 1.70158f * (t - 1) * (t - 1);
                 default: return 1 - (1 - t) * (1 - t);
             }

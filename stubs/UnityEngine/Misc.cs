@@ -105,7 +105,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Component
     {
-        public Sprite sprite;
         public Color color = Color.white;
         public int sortingOrder;
     }

@@ -21,8 +21,6 @@ namespace UnityEngine
             return an || bn ? an && bn : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public override bool Equals(object o) { return ReferenceEquals(this, o); }
-        public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
@@ -89,7 +87,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && c); }
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(c => (c as Object)); }
-        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
         public bool CompareTag(string t) { return tag == t; }
 
         public void SendMessage(string methodName, object value = null)
@@ -167,8 +164,6 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(IEnumerator routine) { World.routines.RemoveAll(c => c.root == routine); }
-        public void StopCoroutine(Coroutine routine) { World.routines.Remove(routine); }
-        public void StopAllCoroutines() { World.routines.RemoveAll(c => c.owner == this); }
 
         public void Invoke(string methodName, float time) { World.invokes.Add((this, methodName, World.time + time)); }
         public void CancelInvoke() { World.invokes.RemoveAll(i => i.owner == this); }

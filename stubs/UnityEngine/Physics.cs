@@ -21,10 +21,9 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
-        public float mass = 1f;
         public Vector2 velocity;
-        /// <summary>Unity's default force mode: the force acts over one 0.02 s physics step.</summary>
-        public void AddForce(Vector2 force) { velocity = (Vector3)velocity + (Vector3)force * (0.02f / mass); }
+        /// <summary>Unity's default force mode on a mass of 1: the force acts over one 0.02 s physics step.</summary>
+        public void AddForce(Vector2 force) { velocity = (Vector3)velocity + (Vector3)force * 0.02f; }
     }
 
     public static class Physics2D

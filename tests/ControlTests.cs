@@ -14,16 +14,14 @@ public class ControlTests : LevelTest
         var unit = L.Spawn._spawned.Single();
         CrossPlatformInputManager.SetAxis("Horizontal", 1);
         L.Do("drag -3 -2");
-        Assert.Equal(0, L.Camera.position.x);
+        Assert.Equal(-0.1f, L.Camera.position.x, 3); // still while dragged, one pan in the frame after the drop
         CrossPlatformInputManager.SetAxis("Horizontal", 0);
-        Engine.Run(Engine.Step);
+        string log = Printed(() => L.Do("drag -4 1"));
+        Assert.Contains("no unit that can be moved", log);
         Assert.Equal(new Vector3(-3, -2, 0), unit.transform.position);
         Assert.False(unit.GetComponent<QuickDrag>());
         Assert.True(unit.GetComponent<FieldOfView>().FindTarget);
         Assert.False(L.Spawn.IsDragging);
-        string log = Printed(() => L.Do("drag -4 1"));
-        Assert.Contains("no unit that can be moved", log);
-        Assert.Equal(new Vector3(-3, -2, 0), unit.transform.position);
     }
 
     [Fact]

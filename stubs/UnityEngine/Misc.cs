@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float unscaledDeltaTime { get { return Engine.Step; } }
-        public static float time { get { return (float)World.time; } }
     }
 
     public struct Resolution

@@ -87,7 +87,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && c); }
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(c => (c as Object)); }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SendMessage(string methodName, object value = null)
         {
@@ -109,9 +108,7 @@ namespace UnityEngine
         GameObject go;
         public GameObject gameObject { get { return go; } internal set { go = value; name = value.name; } }
         public Transform transform { get { return go.transform; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)

@@ -265,7 +265,7 @@ public class Level
             m.ShootDelay = 0.5f;
         });
         Add<HealthTracker>(g, t => { t.useHealth = true; t.HealthBar = healthBar; t.Pos = pos; });
-        Add<FieldOfView>(g, f => { f.viewRadius = 7; f.viewAngle = 90; f.targetMask = Mask("Enemy"); });
+        Add<FieldOfView>(g, f => { f.viewRadius = 7; f.viewAngle = 90; f.targetMask = Mask("Enemy"); f.obstacleMask = Mask("Blocked"); });
         Add<StopCamDragging>(g, d =>
         {
             d.Selected = selected;

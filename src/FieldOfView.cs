@@ -105,7 +105,7 @@ public class FieldOfView : MonoBehaviour {
                 {
                     if (Debug) print("Angle Matched");
                     float dstToTarget = Vector3.Distance(transform.position, target.position);
-                    if (!Physics.Raycast(transform.position, dirToTarget, dstToTarget, obstacleMask))
+                    if (!Physics2D.Raycast(transform.position, dirToTarget, dstToTarget, obstacleMask))
                     {
                         if (Debug) print("Not Obstacle");
                         visibleTargets = target;

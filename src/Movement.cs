@@ -262,7 +262,7 @@ public class Movement : MonoBehaviour
         }
         else
         {
-            Bullet.transform.rotation = Quaternion.Euler(newDir);
+            Bullet.transform.rotation = Quaternion.AngleAxis(Mathf.Atan2(newDir.y, newDir.x) * Mathf.Rad2Deg, Vector3.forward);
         }
 
         //Damage Calculation
@@ -400,7 +400,10 @@ public class Movement : MonoBehaviour
                 // An enemy needs _spawner assigned before it dies.
                 _spawner.Dead--;
 
-                var Obj = Instantiate(SoulPrefab, transform.position, Quaternion.identity);
+                if (ShowSoul)
+                {
+                    var Obj = Instantiate(SoulPrefab, transform.position, Quaternion.identity);
+                }
             }
 
             // The object stays for DestroyTime seconds so the death animation and fire can play.

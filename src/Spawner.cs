@@ -63,7 +63,7 @@ public class Spawner : MonoBehaviour
 
         // Averages Damage with Damage scaled by one more Multiplier step, so BossDamage is about
         // Damage * 1.025.
-        BossDamage = (Damage + (Damage * Multiplier)) / 2f;
+        BossDamage = (Damage + ((Damage * Multiplier) + Damage)) / 2f;
 
         // Rounding happens only after the boss values are derived, so those use the unrounded
         // compounded stats.
@@ -117,6 +117,9 @@ public class Spawner : MonoBehaviour
 
         if (WaveNumber < TotalWaves)
         {
+            // The count holds the whole wave from the start, so a kill during the 0.5 s gaps
+            // cannot take it to zero and start a second overlapping wave early.
+            spawned = numberofSpawn;
             for (int i = 0; i < numberofSpawn; i++)
             {
                 GameObject Enemy = Instantiate(EnemyPrefabs[Random.Range(0, EnemyPrefabs.Length)], 
@@ -126,9 +129,6 @@ public class Spawner : MonoBehaviour
                 Enemy.GetComponent<HealthTracker>().Health = Health;            
                 Enemy.GetComponent<Movement>()._damageAmount = Damage;
                 Enemy.GetComponent<Movement>()._spawner = this;
-                // The count rises during the 0.5 s gaps, so a kill mid-wave cannot take it to zero
-                // and start a second overlapping wave early.
-                spawned++;
                 yield return new WaitForSeconds(0.5f);
             }
 
@@ -144,10 +144,9 @@ public class Spawner : MonoBehaviour
             Enemy.GetComponent<Movement>()._damageAmount = BossDamage;
             Enemy.GetComponent<Movement>()._spawner = this;
             spawned++;
-            yield return new WaitForSeconds(1);
-            // The flag is set a second after the boss spawns; a kill within that second goes
-            // through the normal wave path.
+            // The flag is set as the boss spawns, so killing it at any time ends the level.
             Boss = true;
+            yield return new WaitForSeconds(1);
         }
 
         // The displayed total is TotalWaves + 1 because the boss counts as the last wave.

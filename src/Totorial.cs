@@ -95,8 +95,10 @@ public class Totorial : MonoBehaviour
     {
         PlayerPrefs.SetInt("Totorial", 1);
         PlayerPrefs.Save();
-        // Cancels a pending pause so the game is not frozen after the tutorial ends.
+        // Cancels a pending pause and resumes one that already ran, so the game is not frozen
+        // after the tutorial ends.
         CancelInvoke();
+        Time.timeScale = 1;
         totorialDone = true;
     }
 }

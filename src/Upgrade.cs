@@ -139,9 +139,8 @@ public class Upgrade : MonoBehaviour
     {
         foreach (Transform tr in SoldierButtons)
         {
-            // DOScale tweens run on scaled time by default, so with timeScale at 0 these may not
-            // advance unless set to update independently.
-            tr.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.25f);
+            // These run on unscaled time, so they advance even with timeScale at 0.
+            tr.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.25f).SetUpdate(true);
         }
     }
 
@@ -413,9 +412,9 @@ public class Upgrade : MonoBehaviour
 
             if (PlayerStats.NegativeDamage - OldStats.NegativeDamage != 0)
             {
-                // The change is negated before display, so a drop from 20 to 15 reads "20 - 5";
-                // the unchanged branch adds a leading "- " that this branch omits.
-                Negative_Text.text = Mathf.RoundToInt(OldStats.NegativeDamage).ToString() + "<color=green> - " + Mathf.RoundToInt(-1 * (PlayerStats.NegativeDamage - OldStats.NegativeDamage)) + "</color> %";
+                // The change is negated before display, so a drop from 20 to 15 reads "- 20 - 5",
+                // with the leading "- " of the unchanged branch.
+                Negative_Text.text = "- " + Mathf.RoundToInt(OldStats.NegativeDamage).ToString() + "<color=green> - " + Mathf.RoundToInt(-1 * (PlayerStats.NegativeDamage - OldStats.NegativeDamage)) + "</color> %";
             }
             else
             {
@@ -444,12 +443,12 @@ public class Upgrade : MonoBehaviour
 
         foreach(Transform tr in SoldierButtons)
         {
-            tr.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.25f);
+            tr.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.25f).SetUpdate(true);
         }
 
         // Scale-down of all buttons is queued first, then the chosen one is scaled to full, so the
-        // selected button ends larger.
-        NewParent.transform.DOScale(Vector3.one, 0.25f);
+        // selected button ends larger. Both run on unscaled time, as the open panel pauses play.
+        NewParent.transform.DOScale(Vector3.one, 0.25f).SetUpdate(true);
     }
 
     private void ChangeHighlighterPositionAttack(Transform NewParent)

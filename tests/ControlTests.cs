@@ -103,6 +103,15 @@ public class ControlTests : LevelTest
     }
 
     [Fact]
+    public void EndingTheTutorialAfterItsPauseResumesPlay()
+    {
+        Play(tutorial: true);
+        Engine.Run(2.1f);
+        L.Tutorial.GetComponent<Totorial>().TotorialEnd();
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
     public void TheTutorialIsOnlyForLevelOne()
     {
         Saved(level: 2);

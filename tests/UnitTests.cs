@@ -58,11 +58,14 @@ public class UnitTests : LevelTest
         Engine.Run(12.5f);
         var first = Enemies().OrderBy(e => e.transform.position.x).First();
         Assert.True(first.transform.position.x < -2);
+        L.Blocked.position = new Vector3(-4.6f, 0, 0);
         L.Do("buy 0");
         var unit = L.Spawn._spawned.Single();
         var bar = UnityEngine.Object.FindObjectsOfType<FollowPosition>().Single(f => f.TargetPosition.parent == unit.transform);
         Engine.Run(0.5f);
         Assert.Equal("Fire", first.GetComponent<Animator>().state);
+        Assert.False(unit.GetComponent<Movement>().isShooting);
+        L.Blocked.position = new Vector3(-3, 3, 0);
         Engine.Run(3);
         Assert.False(first);
         Assert.True(SaveData.Instance.Soul >= 2);

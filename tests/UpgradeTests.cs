@@ -108,5 +108,14 @@ public class UpgradeTests : LevelTest
         Engine.Run(0.3f);
         Assert.False(soul);
         Assert.Equal("2", Text("Souls"));
+
+        var plain = Enemies().Single(e => !e._dead);
+        plain.ShowSoul = false;
+        plain.SoulPrefab = null;
+        Kill(plain);
+        Engine.Run(plain.DestroyTime);
+        Assert.False(plain);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<SoulCollection>());
+        Assert.Equal("4", Text("Souls"));
     }
 }

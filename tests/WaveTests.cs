@@ -13,8 +13,9 @@ public class WaveTests : LevelTest
     public void AKilledWaveBringsTheNextAndTwoSoulsAKill()
     {
         Play();
+        Kill(Enemies().Single());
         Engine.Run(1.2f);
-        Assert.Equal(2, Enemies().Length);
+        Assert.Single(Enemies());
         Assert.Equal("1/20", Text("Wave"));
         KillAll();
         Assert.Equal(4, SaveData.Instance.Soul);
@@ -62,7 +63,7 @@ public class WaveTests : LevelTest
         Assert.Equal(2, L.Spawner.StartUnitWave);
         Assert.Equal(11, L.Spawner.EndUnitWave);
         Assert.Equal(36465, L.Spawner.BossHealth);
-        Assert.Equal(6, L.Spawner.BossDamage);
+        Assert.Equal(11, L.Spawner.BossDamage);
         var first = Enemies().Single();
         Assert.Equal(110, first.GetComponent<HealthTracker>().Health);
         Assert.Equal(11, first._damageAmount);

@@ -1,5 +1,6 @@
-// Stand-in for DOTween (DG.Tweening): the tweens the scripts start advance on scaled time each frame
-// and call OnComplete at their end; a tween whose target is destroyed is dropped.
+// Stand-in for DOTween (DG.Tweening): the tweens the scripts start advance each frame on scaled time,
+// or unscaled after SetUpdate(true), and call OnComplete at their end; a tween whose target is
+// destroyed is dropped.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,6 +19,7 @@ namespace DG.Tweening
         internal Action<float> apply;
         internal Ease ease = Ease.OutQuad;
         internal TweenCallback onComplete;
+        internal bool independent;
 
         internal static float Evaluate(Ease e, float t)
         {
@@ -38,12 +40,12 @@ namespace DG.Tweening
     {
         internal static List<Tween> tweens = new List<Tween>();
 
-        internal static void Advance(float dt)
+        internal static void Advance(float dt, float unscaled)
         {
             foreach (var t in tweens.ToArray())
             {
                 if (!t.target) { tweens.Remove(t); continue; }
-                t.elapsed = Math.Min(t.duration, t.elapsed + dt);
+                t.elapsed = Math.Min(t.duration, t.elapsed + (t.independent ? unscaled : dt));
                 t.apply(t.duration <= 0 ? 1 : Tween.Evaluate(t.ease, t.elapsed / t.duration));
                 if (t.elapsed < t.duration) continue;
                 tweens.Remove(t);
@@ -63,6 +65,7 @@ namespace DG.Tweening
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease == Ease.Unset ? Ease.OutQuad : ease; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.independent = isIndependentUpdate; return t; }
     }
 
     public static class ShortcutExtensions

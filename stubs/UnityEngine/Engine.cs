@@ -79,7 +79,7 @@ namespace UnityEngine
                 if (i.owner) i.owner.Message(i.method);
             }
             foreach (var b in Live()) b.Message("LateUpdate");
-            DG.Tweening.DOTween.Advance(Time.deltaTime);
+            DG.Tweening.DOTween.Advance(Time.deltaTime, Engine.Step);
             foreach (var d in destroys.Where(d => time + 1e-6 >= d.at).ToArray())
             {
                 destroys.Remove(d);

@@ -1,5 +1,6 @@
 // Stand-in for Unity's 2D physics: circle colliders, trigger enter/exit messages, rigidbodies that
-// move by their velocity, OverlapCircle. 3D physics has no colliders, so a raycast finds nothing.
+// move by their velocity, OverlapCircle and Raycast.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -68,10 +69,24 @@ namespace UnityEngine
             return World.objects.Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
                 .SelectMany(g => g.components.OfType<Collider2D>()).FirstOrDefault(c => c.Live && c.Touches(point, radius));
         }
+
+        /// <summary>The nearest collider on the mask that the segment from origin along direction meets.</summary>
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
+        {
+            Vector3 d = ((Vector3)direction).normalized;
+            Func<Collider2D, float> along = c => Math.Clamp(Vector3.Dot(c.transform.position - (Vector3)origin, d), 0, distance);
+            return new RaycastHit2D
+            {
+                collider = World.objects.Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
+                    .SelectMany(g => g.components.OfType<Collider2D>())
+                    .Where(c => c.Live && c.Touches((Vector3)origin + d * along(c), 0)).OrderBy(along).FirstOrDefault()
+            };
+        }
     }
 
-    public static class Physics
+    public struct RaycastHit2D
     {
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
+        public Collider2D collider;
+        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 }

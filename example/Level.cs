@@ -208,7 +208,7 @@ public class Level
         var pause = Add<ChangeTimeScale>(Obj("Pause", root));
         Btn("pause", h, () => pause.ChangeTimeSale(0));
         Btn("resume", h, () => pause.ChangeTimeSale(1));
-        BuildTutorial(h, pause);
+        BuildTutorial(h);
         BuildEffects(root, hud);
         Add<NotificationScript>(Obj("Notifications", root), n => n.Notifications = new[] { "Your soldiers wait for orders!", "The enemy is at the gates!" });
         Add<PathContainers>(Obj("Paths", root), c =>
@@ -361,7 +361,7 @@ public class Level
         return new Upgrade.SpecialAttackType { BonusDamage = unit.BonusDamage, NegativeDamage = unit.NegativeDamage };
     }
 
-    void BuildTutorial(Transform hud, ChangeTimeScale pause)
+    void BuildTutorial(Transform hud)
     {
         Tutorial = Obj("TutorialPanel", hud, rect: true);
         var t = Tutorial.transform;
@@ -371,7 +371,7 @@ public class Level
         {
             tut.Panel = Tutorial;
             tut.Description = Label("TutorialText", t);
-            var end = Btn("endtutorial", t, tut.TotorialEnd, () => Tutorial.SetActive(false), () => pause.ChangeTimeSale(1)).gameObject;
+            var end = Btn("endtutorial", t, tut.TotorialEnd, () => Tutorial.SetActive(false)).gameObject;
             end.SetActive(false);
             Button[] all = { Buttons["buy0"], Buttons["buy1"], Buttons["buy2"], Buttons["buy3"], Buttons["worker"], Buttons["upgrade"] };
             tut.Totorials = new[]

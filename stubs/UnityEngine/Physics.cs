@@ -70,7 +70,7 @@ namespace UnityEngine
                 .SelectMany(g => g.components.OfType<Collider2D>()).FirstOrDefault(c => c.Live && c.Touches(point, radius));
         }
 
-        /// <summary>The nearest collider on the mask that the segment from origin along direction meets.</summary>
+        /// <summary>A collider on the mask that the segment from origin along direction meets.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             Vector3 d = ((Vector3)direction).normalized;
@@ -79,7 +79,7 @@ namespace UnityEngine
             {
                 collider = World.objects.Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
                     .SelectMany(g => g.components.OfType<Collider2D>())
-                    .Where(c => c.Live && c.Touches((Vector3)origin + d * along(c), 0)).OrderBy(along).FirstOrDefault()
+                    .FirstOrDefault(c => c.Live && c.Touches((Vector3)origin + d * along(c), 0))
             };
         }
     }

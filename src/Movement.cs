@@ -402,7 +402,7 @@ public class Movement : MonoBehaviour
 
                 if (ShowSoul)
                 {
-                    var Obj = Instantiate(SoulPrefab, transform.position, Quaternion.identity);
+                    Instantiate(SoulPrefab, transform.position, Quaternion.identity);
                 }
             }
 

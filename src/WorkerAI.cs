@@ -21,7 +21,6 @@ public class WorkerAI : MonoBehaviour
         // animation.
         Nav.SetDestination(TargetPos, Speed);
         Anim.Play(RunUp);
-        Vector3 Pos = new Vector3(TargetPos.x, TargetPos.y, 0);
     }
 
     /// <summary>

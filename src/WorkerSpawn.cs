@@ -29,9 +29,8 @@ public class WorkerSpawn : MonoBehaviour
         {
             if(Count < MaxCount)
             {
-                GameObject Wr = Instantiate(Worker, InitialSpawn.position, Quaternion.identity);
-                // Count never decreases in the shown code, so the limit covers all hires for the
-                // object's life.
+                Instantiate(Worker, InitialSpawn.position, Quaternion.identity);
+                // Count never decreases, so the limit covers all hires for the object's life.
                 Count += 1;
                 SpawnCount.text = Count + " / " + MaxCount;
             }

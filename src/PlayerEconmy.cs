@@ -75,7 +75,7 @@ public class PlayerEconmy : MonoBehaviour
         float TempStun = stunDuration;
         float TempSlow = Slow;
         float TempCritical = critical;
-        float TempbleedE = bleed;
+        float TempBleed = bleed;
         float TempSoulRequired = 0;
         for (int i = 0; i < NoOfUpdate; i++)
         {
@@ -113,7 +113,7 @@ public class PlayerEconmy : MonoBehaviour
             U.stunDuration =Mathf.Round( TempStun + TempStun * Boost/3);
             U.slow = Mathf.Round(TempSlow + TempSlow * Boost/3);
             U.Critical = Mathf.Round(TempCritical + TempCritical * Boost/3);
-            U.Bleed = Mathf.Round(TempbleedE + TempbleedE * Boost/3);
+            U.Bleed = Mathf.Round(TempBleed + TempBleed * Boost/3);
             U.RequiredSoul=TempSoulRequired;
             
             UpdateIndex++;

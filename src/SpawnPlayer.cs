@@ -45,48 +45,47 @@ public class SpawnPlayer : MonoBehaviour {
     /// refresh does not heal units.
     /// </summary>
     void UpdatePlayerStats(GameObject Spawned,bool Spawning, int Index) {
-        int Type=0;
+        int Level=0;
         if (Spawning)
         {
             // The Players index is compared with PlayerEconmy.Unit values, so Players must be
             // ordered UnitA to UnitD.
-            Type = FindUnitType(Index);
+            Level = FindUnitLevel(Index);
         }
         else {
-            Type = FindUnitType((int)Spawned.GetComponent<PlayerEnemy>()._unitType);
+            Level = FindUnitLevel((int)Spawned.GetComponent<PlayerEnemy>()._unitType);
         }
-        // Each unit kind reads its own PlayerEconmy, matched by UnitType. Type is a level from
+        // Each unit kind reads its own PlayerEconmy, matched by UnitType. Level comes from
         // GameManager and must be below NoOfUpdate.
         PlayerEconmy PEconmy = System.Array.Find(Econmy, e => (int)e.UnitType == (Spawning ? Index : (int)Spawned.GetComponent<PlayerEnemy>()._unitType));
-        Spawned.GetComponent<Movement>()._damageAmount = PEconmy.Updates[Type].Damage;
+        Spawned.GetComponent<Movement>()._damageAmount = PEconmy.Updates[Level].Damage;
         if (Spawning) {
-            Spawned.GetComponent<HealthTracker>().Health= PEconmy.Updates[Type].Health;
+            Spawned.GetComponent<HealthTracker>().Health= PEconmy.Updates[Level].Health;
         }
-        Spawned.GetComponent<Movement>().BonusDamagePercent = PEconmy.Updates[Type].BonusDamage;
-        Spawned.GetComponent<Movement>().NegativeDamagePercent = PEconmy.Updates[Type].NegativeDamage;
+        Spawned.GetComponent<Movement>().BonusDamagePercent = PEconmy.Updates[Level].BonusDamage;
+        Spawned.GetComponent<Movement>().NegativeDamagePercent = PEconmy.Updates[Level].NegativeDamage;
         // Stun units get StunDuration and keep their AttackChance. The other kinds get
         // AttackChance.
         switch (Spawned.GetComponent<Movement>().AttackType)
         {
             case Movement.Special.Bleed:
-                Spawned.GetComponent<Movement>().AttackChance = PEconmy.Updates[Type].Bleed;
+                Spawned.GetComponent<Movement>().AttackChance = PEconmy.Updates[Level].Bleed;
                 break;
             case Movement.Special.Critical:
-                Spawned.GetComponent<Movement>().AttackChance = PEconmy.Updates[Type].Critical;
+                Spawned.GetComponent<Movement>().AttackChance = PEconmy.Updates[Level].Critical;
                 break;
             case Movement.Special.Slow:
-                Spawned.GetComponent<Movement>().AttackChance = PEconmy.Updates[Type].slow;
+                Spawned.GetComponent<Movement>().AttackChance = PEconmy.Updates[Level].slow;
                 break;
             case Movement.Special.Stun:
-                Spawned.GetComponent<Movement>().StunDuration = PEconmy.Updates[Type].stunDuration;
+                Spawned.GetComponent<Movement>().StunDuration = PEconmy.Updates[Level].stunDuration;
                 break;
         }
     }
     /// <summary>
-    /// Maps a unit kind to its level in GameManager. Unknown indices return (int)UnitA, which is
-    /// level 0.
+    /// Maps a unit kind to its level in GameManager. Unknown indices return level 0.
     /// </summary>
-    int FindUnitType(int Index) {
+    int FindUnitLevel(int Index) {
        if (Index ==(int)PlayerEconmy.Unit.UnitA)
        {
             return GameManager.Instance.UnitA;
@@ -105,7 +104,7 @@ public class SpawnPlayer : MonoBehaviour {
         }
         else
         {
-            return (int)PlayerEconmy.Unit.UnitA;
+            return 0;
         }
     }
     /// <summary>

@@ -34,7 +34,7 @@ public class Spawner : MonoBehaviour
     bool Boss;
 
     int lastSpawnPos;
-    int tmp;
+    int waveParity;
 
     private void Start()
     {
@@ -182,15 +182,15 @@ public class Spawner : MonoBehaviour
 
     void CalculateNextSpawnAmount()
     {
-        // tmp alternates 0 and 1, so the size grows by 2 only on every other call and is capped at
-        // the rounded EndUnitWave.
+        // waveParity alternates 0 and 1, so the size grows by 2 only on every other call and is
+        // capped at the rounded EndUnitWave.
         if (numberofSpawn < EndUnitWave)
         {
-            if (tmp == 0)
+            if (waveParity == 0)
             {
-                tmp = 1;
+                waveParity = 1;
             }
-            else if (tmp == 1)
+            else if (waveParity == 1)
             {
                 numberofSpawn += 2;
 
@@ -199,7 +199,7 @@ public class Spawner : MonoBehaviour
                     numberofSpawn = Mathf.RoundToInt(EndUnitWave);
                 }
 
-                tmp = 0;
+                waveParity = 0;
             }
         }
     }

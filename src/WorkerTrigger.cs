@@ -49,13 +49,13 @@ public class WorkerTrigger : MonoBehaviour
         }
     }
 
-    IEnumerator ActiveDealy(GameObject Col)
+    IEnumerator ActiveDealy(GameObject Worker)
     {
         // WaitForSeconds uses scaled time, so this stalls while the upgrade panel pauses play.
         yield return new WaitForSeconds(1f);
-        Col.gameObject.SetActive(true);
+        Worker.SetActive(true);
 
-        Col.transform.position = Spawn.position;
-        Col.GetComponent<WorkerAI>().Move(NextPoint, !Up);
+        Worker.transform.position = Spawn.position;
+        Worker.GetComponent<WorkerAI>().Move(NextPoint, !Up);
     }
 }

@@ -243,7 +243,7 @@ public class Movement : MonoBehaviour
         GameObject Bullet = Instantiate(BulletPrefab, SpawnPosition.position, SpawnPosition.rotation);
 
         //Get the direction for bullet
-        Vector3 Dir = _Target.transform.position - transform.position;
+        Vector3 Dir = _Target.position - transform.position;
 
         //HEre is the new direction i need to go for shooting
         Vector3 newDir = _Target.position - Bullet.transform.position;

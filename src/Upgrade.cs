@@ -77,9 +77,8 @@ public class Upgrade : MonoBehaviour
 
     void ReOrder()
     {
-        // CacheEcon is the same array as Econmy, not a copy, so slots 0..3 are overwritten in
-        // place; this needs at least four entries.
-        PlayerEconmy[] CacheEcon = Econmy;
+        // Slots 0..3 of Econmy are overwritten in place after the scan; this needs at least four
+        // entries.
         // Each slot starts as entry 0, so a unit type with no matching PlayerEconmy ends up
         // showing entry 0's data.
         PlayerEconmy Unt = Econmy[0];
@@ -91,23 +90,23 @@ public class Upgrade : MonoBehaviour
         // the last match of each type wins.
         for (int a = 0; a < 4; a++)
         {
-            for (int b = 0; b < CacheEcon.Length; b++)
+            for (int b = 0; b < Econmy.Length; b++)
             {
-                if (CacheEcon[b].UnitType == PlayerEconmy.Unit.UnitA)
+                if (Econmy[b].UnitType == PlayerEconmy.Unit.UnitA)
                 {
-                    Unt = CacheEcon[b]; // 0
+                    Unt = Econmy[b]; // 0
                 }
-                if (CacheEcon[b].UnitType == PlayerEconmy.Unit.UnitB)
+                if (Econmy[b].UnitType == PlayerEconmy.Unit.UnitB)
                 {
-                    Untb = CacheEcon[b]; // 1
+                    Untb = Econmy[b]; // 1
                 }
-                if (CacheEcon[b].UnitType == PlayerEconmy.Unit.UnitC)
+                if (Econmy[b].UnitType == PlayerEconmy.Unit.UnitC)
                 {
-                    Untc = CacheEcon[b]; // 2
+                    Untc = Econmy[b]; // 2
                 }
-                if (CacheEcon[b].UnitType == PlayerEconmy.Unit.UnitD)
+                if (Econmy[b].UnitType == PlayerEconmy.Unit.UnitD)
                 {
-                    Untd = CacheEcon[b]; // 3
+                    Untd = Econmy[b]; // 3
                 }
 
                 

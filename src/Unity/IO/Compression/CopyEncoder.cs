@@ -16,7 +16,7 @@ namespace Unity.IO.Compression {
             if (input != null) {
                 // Leaves room for the header and LEN/NLEN; the bits still buffered are also
                 // subtracted as if they were bytes.
-                len = Math.Min(input.Count, output.FreeBytes - CopyEncoder.PaddingSize - output.BitsInBuffer);
+                len = Math.Min(input.Count, output.FreeBytes - PaddingSize - output.BitsInBuffer);
                 // LEN is 16 bits; capping at 65532 stays under that limit.
                 if (len > (MaxUncompressedBlockSize-4)) {
                     len = (MaxUncompressedBlockSize-4); //if for some reason it is bigger, cap it.
